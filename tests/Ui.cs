@@ -68,11 +68,14 @@ namespace RS232TermApp.Tests
         public static List<string> AnswerDialogs(Form form, Action action)
         {
             var captions = new List<string>();
+            var seen = new HashSet<Form>();
             using (var timer = new Timer { Interval = 200 })
             {
                 timer.Tick += (s, e) =>
                 {
-                    foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
+                    // A dialog is answered on the tick after it was first seen shown, once its
+                    // modal loop runs.
+                    foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible && !seen.Add(f)).ToList())
                     {
                         captions.Add(dialog.Text);
                         if (dialog.AcceptButton != null)
