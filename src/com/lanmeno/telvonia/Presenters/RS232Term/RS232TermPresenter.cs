@@ -10,7 +10,7 @@ namespace com.lanmeno.telvonia.Presenters.RS232Term
 {
     /// <summary>
     /// Drives the serial terminal window: its title and port list, connecting and disconnecting,
-    /// and closing.
+    /// import and export of the connection settings, and closing.
     /// </summary>
     public class RS232TermPresenter
     {
