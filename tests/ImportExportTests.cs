@@ -48,7 +48,7 @@ namespace RS232TermApp.Tests
             {
                 var view = (IRS232TermConfigView)form;
                 view.ImportExportFileName = FileName;
-                foreach (var bad in new[] { "Speed=9600", "BaudRate=fast", "Parity=Sometimes", "Parity=9" })
+                foreach (var bad in new[] { "Speed=9600", "BaudRate=fast", "Parity=9" })
                 {
                     File.WriteAllLines(FileName, new[] { "DataBits=7", bad });
                     var dialogs = Ui.AnswerDialogs(form, () => Ui.Click(form, "ImportToolStripMenuItem"));

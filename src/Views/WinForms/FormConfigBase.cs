@@ -14,16 +14,16 @@ namespace Views.WinForms
     {
         #region Controls
 
-        protected readonly MenuStrip MenuStripMain = new MenuStrip { Name = "MenuStripMain" };
-        protected readonly ToolStripMenuItem FileToolStripMenuItem = new ToolStripMenuItem("&File") { Name = "FileToolStripMenuItem" };
+        private readonly MenuStrip MenuStripMain = new MenuStrip { Name = "MenuStripMain" };
+        private readonly ToolStripMenuItem FileToolStripMenuItem = new ToolStripMenuItem("&File") { Name = "FileToolStripMenuItem" };
         protected readonly ToolStripMenuItem NewToolStripMenuItem = new ToolStripMenuItem("&New") { Name = "NewToolStripMenuItem" };
         protected readonly ToolStripMenuItem OpenToolStripMenuItem = new ToolStripMenuItem("&Open...") { Name = "OpenToolStripMenuItem" };
         protected readonly ToolStripSeparator ToolStripSeparatorSave = new ToolStripSeparator();
         protected readonly ToolStripMenuItem SaveToolStripMenuItem = new ToolStripMenuItem("&Save") { Name = "SaveToolStripMenuItem" };
         protected readonly ToolStripMenuItem SaveAsToolStripMenuItem = new ToolStripMenuItem("Save &As...") { Name = "SaveAsToolStripMenuItem" };
         protected readonly ToolStripSeparator ToolStripSeparatorImpExp = new ToolStripSeparator();
-        protected readonly ToolStripMenuItem ImportToolStripMenuItem = new ToolStripMenuItem("&Import...") { Name = "ImportToolStripMenuItem" };
-        protected readonly ToolStripMenuItem ExportToolStripMenuItem = new ToolStripMenuItem("&Export...") { Name = "ExportToolStripMenuItem" };
+        private readonly ToolStripMenuItem ImportToolStripMenuItem = new ToolStripMenuItem("&Import...") { Name = "ImportToolStripMenuItem" };
+        private readonly ToolStripMenuItem ExportToolStripMenuItem = new ToolStripMenuItem("&Export...") { Name = "ExportToolStripMenuItem" };
         protected readonly ToolStripSeparator ToolStripSeparatorAfterImportExport = new ToolStripSeparator();
         protected readonly ToolStripMenuItem SaveToDeviceToolStripMenuItem = new ToolStripMenuItem("Save to &Device") { Name = "SaveToDeviceToolStripMenuItem" };
         protected readonly ToolStripMenuItem LoadFromDeviceToolStripMenuItem = new ToolStripMenuItem("&Load from Device") { Name = "LoadFromDeviceToolStripMenuItem" };
@@ -31,23 +31,23 @@ namespace Views.WinForms
         protected readonly ToolStripMenuItem ToolStripMenuItemChangePassword = new ToolStripMenuItem("Change &Password...") { Name = "ToolStripMenuItemChangePassword" };
         protected readonly ToolStripMenuItem ToolStripMenuItemRFD = new ToolStripMenuItem("&Restore Factory Defaults") { Name = "ToolStripMenuItemRFD" };
         protected readonly ToolStripSeparator ToolStripSeparatorFile = new ToolStripSeparator();
-        protected readonly ToolStripMenuItem ExitToolStripMenuItem = new ToolStripMenuItem("E&xit") { Name = "ExitToolStripMenuItem" };
+        private readonly ToolStripMenuItem ExitToolStripMenuItem = new ToolStripMenuItem("E&xit") { Name = "ExitToolStripMenuItem" };
 
-        protected readonly ToolStrip ToolStripMain = new ToolStrip { Name = "ToolStripMain" };
-        protected readonly ToolStripComboBox ToolStripComboBoxSerialPort = new ToolStripComboBox { Name = "ToolStripComboBoxSerialPort", DropDownStyle = ComboBoxStyle.DropDown };
-        protected readonly ToolStripButton ToolStripButtonRefresh = new ToolStripButton("Refresh") { Name = "ToolStripButtonRefresh" };
-        protected readonly ToolStripButton ToolStripButtonConnect = new ToolStripButton("Connect") { Name = "ToolStripButtonConnect" };
-        protected readonly ToolStripButton ToolStripButtonDisconnect = new ToolStripButton("Disconnect") { Name = "ToolStripButtonDisconnect" };
+        private readonly ToolStrip ToolStripMain = new ToolStrip { Name = "ToolStripMain" };
+        private readonly ToolStripComboBox ToolStripComboBoxSerialPort = new ToolStripComboBox { Name = "ToolStripComboBoxSerialPort", DropDownStyle = ComboBoxStyle.DropDown };
+        private readonly ToolStripButton ToolStripButtonRefresh = new ToolStripButton("Refresh") { Name = "ToolStripButtonRefresh" };
+        private readonly ToolStripButton ToolStripButtonConnect = new ToolStripButton("Connect") { Name = "ToolStripButtonConnect" };
+        private readonly ToolStripButton ToolStripButtonDisconnect = new ToolStripButton("Disconnect") { Name = "ToolStripButtonDisconnect" };
         protected readonly ToolStripLabel ToolStripLabelConnected = new ToolStripLabel("Connected") { Name = "ToolStripLabelConnected" };
         protected readonly ToolStripSeparator ToolStripSeparatorDevice = new ToolStripSeparator();
         protected readonly ToolStripButton ToolStripButtonSaveToDevice = new ToolStripButton("Save to Device") { Name = "ToolStripButtonSaveToDevice" };
         protected readonly ToolStripButton ToolStripButtonLoadFromDevice = new ToolStripButton("Load from Device") { Name = "ToolStripButtonLoadFromDevice" };
         protected readonly ToolStripLabel ToolStripLabelFw = new ToolStripLabel("FW:") { Name = "ToolStripLabelFw" };
         protected readonly ToolStripTextBox ToolStripTextBoxFw = new ToolStripTextBox { Name = "ToolStripTextBoxFw", ReadOnly = true };
-        protected readonly ToolStripLabel ToolStripLabelLogo = new ToolStripLabel { Name = "ToolStripLabelLogo", Alignment = ToolStripItemAlignment.Right };
+        private readonly ToolStripLabel ToolStripLabelLogo = new ToolStripLabel { Name = "ToolStripLabelLogo", Alignment = ToolStripItemAlignment.Right };
 
-        protected readonly StatusStrip StatusStripMain = new StatusStrip { Name = "StatusStripMain" };
-        protected readonly ToolStripStatusLabel ToolStripStatusLabelStatus = new ToolStripStatusLabel { Name = "ToolStripStatusLabelStatus" };
+        private readonly StatusStrip StatusStripMain = new StatusStrip { Name = "StatusStripMain" };
+        private readonly ToolStripStatusLabel ToolStripStatusLabelStatus = new ToolStripStatusLabel { Name = "ToolStripStatusLabelStatus" };
 
         #endregion Controls
 
@@ -140,17 +140,9 @@ namespace Views.WinForms
             set => ToolStripStatusLabelStatus.Text = value;
         }
 
-        public Image Logo
-        {
-            get => ToolStripLabelLogo.Image;
-            set => ToolStripLabelLogo.Image = value;
-        }
+        public Image Logo { set => ToolStripLabelLogo.Image = value; }
 
-        public bool ButtonLoadFromDeviceVisible
-        {
-            get => ToolStripButtonLoadFromDevice.Visible;
-            set => ToolStripButtonLoadFromDevice.Visible = value;
-        }
+        public bool ButtonLoadFromDeviceVisible { set => ToolStripButtonLoadFromDevice.Visible = value; }
 
         public string[] SerialPortNames => SerialPort.GetPortNames();
 

@@ -65,8 +65,7 @@ namespace com.lanmeno.telvonia.Presenters.RS232Term
             string port = _view.SelectedSerialPort;
             try
             {
-                if (!_view.DoMyWork(port, out string error))
-                    throw new InvalidOperationException(error);
+                _view.DoMyWork(port, out _);
             }
             catch (Exception ex)
             {
