@@ -19,9 +19,9 @@ namespace RS232TermApp
         {
             this.InitializeComponent();
 
+            this.CustomizeProperties();
             // Due to hijacking FormMain this must be set manually here.
             this.Guid = "86F32ECE-94E9-4BE7-85E8-5E86DD0D7BA4";
-            this.CustomizeProperties();
 
             // hide menu items
             Array.ForEach(new ToolStripItem[]
