@@ -404,8 +404,9 @@ namespace RS232TermApp
 
             _serialPort.Write("#ANATA 10\r\n");
 
-            // Whatever answer "#ANATA 10" produced is discarded, so only the reply to
-            // "#TERM_START" is read.
+            // Whatever answer "#ANATA 10" produced is discarded once the command has gone out and
+            // the answer has had time to arrive, so only the reply to "#TERM_START" is read.
+            Thread.Sleep(100);
             _serialPort.DiscardInBuffer();
             _serialPort.DiscardOutBuffer();
 
