@@ -306,8 +306,7 @@ namespace RS232TermApp
                     {
                         // The echo shows one '*' per typed character, so the length is visible but
                         // the text is not.
-                        string masked_string = new string('*', txtInput.Text.Length);
-                        txtOutput.AppendText(masked_string + "\r\n");
+                        txtOutput.AppendText(new string('*', txtInput.Text.Length) + "\r\n");
                     }
                     else
                     {

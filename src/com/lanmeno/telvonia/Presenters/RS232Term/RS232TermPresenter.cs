@@ -123,8 +123,8 @@ namespace com.lanmeno.telvonia.Presenters.RS232Term
                 _view.ShowErrorDialog($"Cannot import \"{fileName}\": {ex.Message}", _view.ProductTitle);
                 return;
             }
-            foreach (var value in values)
-                value.Key.SetValue(_view, value.Value);
+            foreach (var setting in values)
+                setting.Key.SetValue(_view, setting.Value);
             if (!string.IsNullOrEmpty(_view.PortName))
                 _view.SelectedSerialPort = _view.PortName;
             _view.ImportExportFileName = fileName;
